@@ -1,0 +1,32 @@
+using System;
+using System.Net.Http;
+using System.Net.Http.Json;
+using System.Threading.Tasks;
+using ValnoRen.Update.Agent.Startup;
+
+namespace ValnoRen.Update.Agent.Service
+{
+    /// <summary>
+    /// Compares the newest published launcher version with the installed one.
+    /// </summary>
+    public class VersionerValidatorService: IVersionerService
+    {
+        public async Task<bool> HasUpdate()
+        {
+
+            var appVersion = new ApplicationVersion { };
+            // Awaits the server round trip. Any network or deserialization failure comes out of
+            // HasUpdate as an exception.
+            var serviceLastVersion = await new ClientUpdateValidationService()
+                .GetLastVersion(Startup.Startup.ValnorenService);
+            // This is a plain ordinal string comparison, so "1.10" and "1.9" are only unequal, not
+            // ordered. Any difference counts as an update.
+            return serviceLastVersion.Version != appVersion.AppVersion;
+        }
+
+        public class ApplicationVersion
+        {
+            public string AppVersion { get; set; }
+        }
+    }
+}

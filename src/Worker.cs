@@ -1,0 +1,37 @@
+using Akka.Actor;
+using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using ValnoRen.Update.Agent.Actor;
+using ValnoRen.Update.Agent.Startup;
+using static ValnoRen.Update.Agent.Actor.TriggerTimeActor;
+
+namespace ValnoRen.Update.Agent
+{
+    public class Worker : BackgroundService
+    {
+        protected async override Task ExecuteAsync(CancellationToken stoppingToken)
+        {
+            
+            // The actor system lives only as long as this method. Nothing here terminates it.
+            var actorSystem = ActorSystem.Create("WorkerAgent");
+            var trigger=actorSystem.ActorOf(Props.Create<TriggerTimeActor>(),"Trigger");
+            // Waits 20 s after start-up before arming the timer. This delay does not watch
+            // stoppingToken.
+            await Task.Delay(20000);
+            // The trigger subscribes itself, every 10 s.
+            trigger.Tell(new StartTrigger { Frecuency = 10000, Subscreber = trigger });
+
+            while (!stoppingToken.IsCancellationRequested)
+            {
+                
+                
+                // Keeps the service alive. Cancellation throws out of the delay and ends the
+                // method.
+                await Task.Delay(1000, stoppingToken);
+            }
+        }
+    }
+}
