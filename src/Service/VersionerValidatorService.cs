@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using System.Net.Http;
 using System.Net.Http.Json;
+using System.Text.Json;
 using System.Threading.Tasks;
 using ValnoRen.Update.Agent.Startup;
 
@@ -14,7 +16,9 @@ namespace ValnoRen.Update.Agent.Service
         public async Task<bool> HasUpdate()
         {
 
-            var appVersion = new ApplicationVersion { };
+            var appVersion = JsonSerializer.Deserialize<ApplicationVersion>(await File.ReadAllTextAsync(
+                Path.Combine(Startup.Startup.SourcePath, Startup.Startup.ValnorenServicePath,
+                    Startup.Startup.FilenameVersion)));
             // Awaits the server round trip. Any network or deserialization failure comes out of
             // HasUpdate as an exception.
             var serviceLastVersion = await new ClientUpdateValidationService()
