@@ -2,9 +2,12 @@ using Akka.Actor;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using ValnoRen.Update.Agent.Actor;
+using ValnoRen.Update.Agent.Service;
 using ValnoRen.Update.Agent.Startup;
 using static ValnoRen.Update.Agent.Actor.TriggerTimeActor;
 
@@ -18,6 +21,25 @@ namespace ValnoRen.Update.Agent
             // The actor system lives only as long as this method. Nothing here terminates it.
             var actorSystem = ActorSystem.Create("WorkerAgent");
             var trigger=actorSystem.ActorOf(Props.Create<TriggerTimeActor>(),"Trigger");
+            var validator = actorSystem.ActorOf(
+                Props.Create(() => new UpdateValidatorActor(new VersionerValidatorService())), "UpdateValidator");
+            var servicePath = Path.Combine(Startup.Startup.SourcePath, Startup.Startup.ValnorenServicePath);
+            var handler = new ApplicationHandler();
+            foreach (var (path, processName) in new[] {
+                (servicePath, Startup.Startup.ValnorenService),
+                (Path.Combine(servicePath, Startup.Startup.WebApplicationPath), Startup.Startup.WebApplication) })
+            {
+                handler.AddService(new ServiceWorker(path, processName, ".exe", ProcessWindowStyle.Normal)
+                    { UniqueId = processName }, processName);
+            }
+            handler.StartServices();
+            validator.Tell(new UpdateValidatorActor.AddMonitorAplication
+            {
+                AplicationHandler = handler,
+                MonitorApplication = true,
+                UniqueId = Startup.Startup.ValnorenService
+            });
+            trigger.Tell(new SubsCriber { Subscreber = validator });
             // Waits 20 s after start-up before arming the timer. This delay does not watch
             // stoppingToken.
             await Task.Delay(20000);
