@@ -18,8 +18,9 @@ namespace ValnoRen.Update.Agent
         protected async override Task ExecuteAsync(CancellationToken stoppingToken)
         {
             
-            // The actor system lives only as long as this method. Nothing here terminates it.
+            // The actor system lives only as long as this method. Host shutdown terminates it.
             var actorSystem = ActorSystem.Create("WorkerAgent");
+            stoppingToken.Register(() => actorSystem.Terminate());
             var trigger=actorSystem.ActorOf(Props.Create<TriggerTimeActor>(),"Trigger");
             var validator = actorSystem.ActorOf(
                 Props.Create(() => new UpdateValidatorActor(new VersionerValidatorService())), "UpdateValidator");

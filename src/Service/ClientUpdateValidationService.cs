@@ -7,6 +7,8 @@ namespace ValnoRen.Update.Agent.Service
 {
     public class ClientUpdateValidationService: IClientUpdateValidationService
     {
+        private static readonly HttpClient Client = new HttpClient();
+
         /// <summary>
         /// Asks the server for the first page of one item with RequestLast set, so it expects only
         /// the newest version of appId.
@@ -21,7 +23,7 @@ namespace ValnoRen.Update.Agent.Service
                 PageSize = 1
             };
             // The request is posted as JSON with the default web casing of System.Net.Http.Json.
-            var response = await new HttpClient().PostAsJsonAsync<AppUpdateSpecificationsParams>(
+            using var response = await Client.PostAsJsonAsync<AppUpdateSpecificationsParams>(
                 "http://localhost:7129/api/AppUpdate/GetApplicationVersions", specParams);
             // The status code is not checked. An error body is still read as an
             // ApplicationVersionDto.
