@@ -23,7 +23,7 @@ namespace ValnoRen.Update.Agent.Service
                 PageSize = 1
             };
             // The request is posted as JSON with the default web casing of System.Net.Http.Json.
-            using var response = await Client.PostAsJsonAsync<AppUpdateSpecificationsParams>(
+            using var response = await Client.PostAsJsonAsync(
                 "http://localhost:7129/api/AppUpdate/GetApplicationVersions", specParams);
             // The status code is not checked. An error body is still read as an
             // ApplicationVersionDto.
